@@ -28,10 +28,10 @@ namespace ChipmunkChristmas
         public static readonly string HighScoresFilename = "highscores.xml";
 
         //Screens
-        ControllerDetect ControllerDetectScreen;
-        Title TitleScreen;
-        GamePlay GamePlayScreen;
-        ScreenType CurrentScreen;
+        public ControllerDetect ControllerDetectScreen;
+        public Title TitleScreen;
+        public GamePlay GamePlayScreen;
+        public ScreenType CurrentScreen;
 
         public ChipmunkGame()
         {
