@@ -18,7 +18,7 @@ namespace ChipmunkChristmas.Tests
     /// </summary>
     sealed class GameDriver : IDisposable
     {
-        public enum Button { A = 0, B = 1, X = 2, Y = 3, Back = 4, Start = 6, LeftShoulder = 9, DPadUp = 11, DPadDown = 12, DPadLeft = 13, DPadRight = 14 }
+        public enum Button { A = 0, B = 1, X = 2, Y = 3, Back = 4, Start = 6, DPadUp = 11, DPadDown = 12, DPadLeft = 13, DPadRight = 14 }
         public const int Enter = 13, Delete = 127;
 
         public readonly ChipmunkGame Game;
