@@ -2414,14 +2414,14 @@ namespace ChipmunkChristmas
                     }
 
                     // Any fresh press of Space, a shoulder button or a trigger hits the runner, at
-                    // most maxbuttonpresses times per runner per level. These counters are reset
-                    // in ResetSuperChipMunks.
+                    // most maxbuttonpresses times per runner per level, until it has run off
+                    // screen. These counters are reset in ResetSuperChipMunks.
                     if ((KeyboardState.IsKeyDown(Keys.Space) ||
                         GamePadState.Buttons.RightShoulder == ButtonState.Pressed ||
                         GamePadState.IsButtonDown(Buttons.RightTrigger) ||
                         GamePadState.Buttons.LeftShoulder == ButtonState.Pressed ||
                         GamePadState.IsButtonDown(Buttons.LeftTrigger)) &&
-                        superclickedtotal < Levels[0].maxbuttonpresses &&
+                        superclickedtotal < Levels[0].maxbuttonpresses && SuperRound1TimedOut == false &&
                         (IsNewKeyPress(Keys.Space) ||
                         (GamePadState.Buttons.RightShoulder == ButtonState.Pressed && PrevGamePadState.Buttons.RightShoulder == ButtonState.Released) ||
                         (GamePadState.IsButtonDown(Buttons.RightTrigger) && PrevGamePadState.IsButtonUp(Buttons.RightTrigger)) ||
@@ -2538,7 +2538,7 @@ namespace ChipmunkChristmas
                         GamePadState.IsButtonDown(Buttons.RightTrigger) ||
                         GamePadState.Buttons.LeftShoulder == ButtonState.Pressed ||
                         GamePadState.IsButtonDown(Buttons.LeftTrigger)) &&
-                        superclickedtotal < Levels[0].maxbuttonpresses &&
+                        superclickedtotal < Levels[0].maxbuttonpresses && SuperRound1TimedOut == false &&
                         (IsNewKeyPress(Keys.Space) ||
                         (GamePadState.Buttons.RightShoulder == ButtonState.Pressed && PrevGamePadState.Buttons.RightShoulder == ButtonState.Released) ||
                         (GamePadState.IsButtonDown(Buttons.RightTrigger) && PrevGamePadState.IsButtonUp(Buttons.RightTrigger)) ||
@@ -2644,7 +2644,7 @@ namespace ChipmunkChristmas
                         GamePadState.IsButtonDown(Buttons.RightTrigger) ||
                         GamePadState.Buttons.LeftShoulder == ButtonState.Pressed ||
                         GamePadState.IsButtonDown(Buttons.LeftTrigger)) &&
-                        superclickedtotal2 < Levels[0].maxbuttonpresses &&
+                        superclickedtotal2 < Levels[0].maxbuttonpresses && SuperRound2TimedOut == false &&
                         (IsNewKeyPress(Keys.Space) ||
                         (GamePadState.Buttons.RightShoulder == ButtonState.Pressed && PrevGamePadState.Buttons.RightShoulder == ButtonState.Released) ||
                         (GamePadState.IsButtonDown(Buttons.RightTrigger) && PrevGamePadState.IsButtonUp(Buttons.RightTrigger)) ||

@@ -19,7 +19,7 @@ namespace ChipmunkChristmas.Tests
     sealed class GameDriver : IDisposable
     {
         public enum Button { A = 0, B = 1, X = 2, Y = 3, Back = 4, Start = 6, DPadUp = 11, DPadDown = 12, DPadLeft = 13, DPadRight = 14 }
-        public const int Enter = 13, Delete = 127;
+        public const int Enter = 13, Delete = 127, Space = 32;
 
         public readonly ChipmunkGame Game;
         readonly IntPtr Pad;

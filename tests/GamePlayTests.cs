@@ -77,6 +77,26 @@ namespace ChipmunkChristmas.Tests
         }
 
         [Fact]
+        public void RunnerScoresWhenHitAndNotAfterItEscaped()
+        {
+            using (GameDriver driver = new GameDriver())
+            {
+                driver.StartPlaying();
+                driver.Level.AllowSuperChipmunk = true;
+                driver.Play.CurrentLight = driver.Level.LightsPerRound / 2;
+                driver.Key(Space);
+                Assert.Equal(SuperChipMunk.SuperChipmunkValue, driver.Play.Score);
+
+                // The next runner leaves the screen: a miss, and a press after that scores nothing.
+                driver.Play.ResetSuperChipMunks();
+                ((SuperChipMunk)Private(driver.Play, "SuperChipMunk")).Position.X = 1276;
+                driver.StepUntil(() => driver.Play.MissedChipmonks == 1, 0.02);
+                driver.Key(Space);
+                Assert.Equal(SuperChipMunk.SuperChipmunkValue, driver.Play.Score);
+            }
+        }
+
+        [Fact]
         public void LastChanceRightBallResumesAndWrongBallLoses()
         {
             using (GameDriver driver = new GameDriver())
