@@ -1714,8 +1714,6 @@ namespace ChipmunkChristmas
             if (SuperAnimationSpeed >= 25)
             {
                 LastChanceChipmunk.imageview.Y = 0;
-                this.SuperChipMunk.Position.X += ChipmunkChristmas.SuperChipMunk.ChipmunkSpeed;
-                this.SuperChipMunk.imageview.Y = 0;
 
                 if (LastChanceChipmunk.Position.X < 190)
                 {
@@ -1970,7 +1968,8 @@ namespace ChipmunkChristmas
             }
           
             // Every Playing frame resets the last-chance round, so it always starts fresh at swap
-            // 0, with the overlay on its first frame and the message empty.
+            // 0, with the overlay on its first frame, the chipmunk back at the left and the
+            // message empty.
             LevelLoaded = false;
             swapincrement = 0;
             LastChanceRoundActivated = false;
@@ -1978,6 +1977,7 @@ namespace ChipmunkChristmas
             LastChanceBalls[0].imageview.X = -258;
             LastChanceBalls[1].imageview.X = -258;
             LastChanceBalls[2].imageview.X = -258;
+            LastChanceChipmunk.Position.X = 81;
             chipmunkarrived = false;
             LastChanceMessage = "";
             // The ball is re-picked every frame, so the one used in LastChance is the one chosen

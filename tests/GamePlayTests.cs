@@ -111,6 +111,8 @@ namespace ChipmunkChristmas.Tests
                 {
                     driver.Press(Button.A);
                     Assert.True(driver.Play.LastChanceRoundActivated);
+                    // Each round the chipmunk sets out again from the left.
+                    Assert.True(driver.Play.LastChanceChipmunk.Position.X < 190);
                     driver.StepUntil(() => driver.Play.LastChanceMessage != "", 0.03);
                     string wrong = driver.Play.WinningButton == "A" ? "X" : "A";
                     driver.Press(System.Enum.Parse<Button>(right ? driver.Play.WinningButton : wrong));
