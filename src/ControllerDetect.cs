@@ -19,15 +19,15 @@ namespace ChipmunkChristmas
         public override void Update(GameTime theTime)
         {
             // Polls all four pad indexes; the first one holding Start becomes PlayerOne.
-            for (int NotPlayerOne = 0; NotPlayerOne < 4; NotPlayerOne++)
+            for (int PadIndex = 0; PadIndex < 4; PadIndex++)
             {
                 // Enter is checked on every pass, so a keyboard press is caught at index 0 and
                 // sets PlayerOne to the first pad.
-                if (GamePad.GetState((PlayerIndex)NotPlayerOne).Buttons.Start == ButtonState.Pressed ||
-                    Microsoft.Xna.Framework.Input.Keyboard.GetState().IsKeyDown(Microsoft.Xna.Framework.Input.Keys.Enter)
+                if (GamePad.GetState((PlayerIndex)PadIndex).Buttons.Start == ButtonState.Pressed ||
+                    Keyboard.GetState().IsKeyDown(Keys.Enter)
                    )
                 {
-                    PlayerOne = (PlayerIndex)NotPlayerOne; //override the compile guesswork abot which index the person is using
+                    PlayerOne = (PlayerIndex)PadIndex; //override the compile guesswork abot which index the person is using
                     ScreenEvent(this, new EventArgs());
                     // Leaves at once, so the name check and Back/Delete handling are skipped on
                     // the frame the screen ends.
@@ -39,7 +39,7 @@ namespace ChipmunkChristmas
             CheckPlayerName();
 
             if (GamePad.GetState(PlayerOne).Buttons.Back == ButtonState.Pressed ||
-                 Microsoft.Xna.Framework.Input.Keyboard.GetState().IsKeyDown(Microsoft.Xna.Framework.Input.Keys.Delete))
+                 Keyboard.GetState().IsKeyDown(Keys.Delete))
             {
                 // Back on the selected pad or Delete on the keyboard requests exit.
                 ChipmunkGame.QuitGame = true;
