@@ -1363,8 +1363,8 @@ namespace ChipmunkChristmas
                     if (swapincrement == 7 )
                     {
                         LastChanceMessage = "Select the ball you think contains the Chipmunk";
-                        GetLastChaseKey(ChipmunkballLocation);
-                        GetLastChaseButton(ChipmunkballLocation);
+                        GetLastChanceKey(ChipmunkballLocation);
+                        GetLastChanceButton(ChipmunkballLocation);
                         LastChanceBalls[0].imageview.X = 258;
                         LastChanceBalls[1].imageview.X = 258;
                         LastChanceBalls[2].imageview.X = 258;
@@ -1462,7 +1462,7 @@ namespace ChipmunkChristmas
         /// <summary>
         /// Gets last chance key.
         /// </summary>
-        protected void GetLastChaseKey(int WinningBall)
+        protected void GetLastChanceKey(int WinningBall)
         {
             // Balls 0 and 2 both map to Right, and ball 1 maps to Left. Indices outside 0 to 2
             // leave WinningKey as it was.
@@ -1488,9 +1488,9 @@ namespace ChipmunkChristmas
         /// <summary>
         /// Gets last chance button for the xbox.
         /// </summary>
-        protected void GetLastChaseButton(int WinningBall)
+        protected void GetLastChanceButton(int WinningBall)
         {
-            // This pairs with GetLastChaseKey: Right goes with A and Left with X, the same pairing
+            // This pairs with GetLastChanceKey: Right goes with A and Left with X, the same pairing
             // as green and blue in the key assignment methods.
             switch (WinningBall)
             {
