@@ -1527,15 +1527,15 @@ namespace ChipmunkChristmas
 
         protected void SetChipmunkInBall()
         {
-            Random r_value = new Random();
+            Random RandBallGenerator = new Random();
             // The upper bound of Next is exclusive, so this yields 0, 1 or 2, one of the three
             // last-chance balls.
-            int i_value = r_value.Next(0, 3);
-            if (i_value == 3)
+            int ChosenBall = RandBallGenerator.Next(0, 3);
+            if (ChosenBall == 3)
             {
-                i_value = 1;
+                ChosenBall = 1;
             }
-            ChipmunkballLocation = i_value;
+            ChipmunkballLocation = ChosenBall;
         }
 
         protected void InitiateBallSwap(int BallCombo, GameTime gametime)
