@@ -2148,16 +2148,14 @@ namespace ChipmunkChristmas
             {
                 
             // Grab the 1st digit number 
-                int itens1 = Math.Abs(ChipMunkRound);
-                while (itens1 >= 10)
+                int FirstChipMunk = Math.Abs(ChipMunkRound);
+                while (FirstChipMunk >= 10)
                 {
-                 itens1 /= 10;
+                 FirstChipMunk /= 10;
                 }
-                int ChipMunkRound_Itens = itens1;
 
             // Grab the 2nd digit number
-                int itens2 = Convert.ToInt16(ChipMunkRound.ToString().Substring(1, 1));
-                int ChipMunkRound_Itens2 = itens2;                
+                int SecondChipMunk = Convert.ToInt16(ChipMunkRound.ToString().Substring(1, 1));
                 
                 timeSinceLastFrame += gameTime.ElapsedGameTime.TotalSeconds;
 
@@ -2165,8 +2163,8 @@ namespace ChipmunkChristmas
                 {
                     StartedRound = true;
                     reactioncounter += gameTime.ElapsedGameTime.TotalSeconds;
-                    XmasBalls[ChipMunkRound_Itens].imageview.X = 93;
-                    XmasBalls[ChipMunkRound_Itens2].imageview.X = 93;
+                    XmasBalls[FirstChipMunk].imageview.X = 93;
+                    XmasBalls[SecondChipMunk].imageview.X = 93;
                     AnimationSpeed += gameTime.ElapsedGameTime.Milliseconds;
                     AnimationSpeed2 += gameTime.ElapsedGameTime.Milliseconds;
 
@@ -2175,10 +2173,10 @@ namespace ChipmunkChristmas
 
                         if (AnimationSpeed >= 25)
                         {
-                            ChipMunks[ChipMunkRound_Itens].imageview.X += 146; 
-                            if (ChipMunks[ChipMunkRound_Itens].imageview.X >= 1752)
+                            ChipMunks[FirstChipMunk].imageview.X += 146; 
+                            if (ChipMunks[FirstChipMunk].imageview.X >= 1752)
                             {
-                                ChipMunks[ChipMunkRound_Itens].imageview.X = 1752; 
+                                ChipMunks[FirstChipMunk].imageview.X = 1752; 
                             }
                             AnimationSpeed = 0;
                         }
@@ -2187,16 +2185,16 @@ namespace ChipmunkChristmas
                     {
                         if (ChipOneHitAnimationDone == false)
                         {
-                            ChipMunks[ChipMunkRound_Itens].imageview.Y = 134; 
-                            ChipMunks[ChipMunkRound_Itens].imageview.X = 0;
+                            ChipMunks[FirstChipMunk].imageview.Y = 134; 
+                            ChipMunks[FirstChipMunk].imageview.X = 0;
                         }
 
                         if (AnimationSpeed >= 30)
                         {
-                            ChipMunks[ChipMunkRound_Itens].imageview.X += 146; 
-                            if (ChipMunks[ChipMunkRound_Itens].imageview.X >= 1898)
+                            ChipMunks[FirstChipMunk].imageview.X += 146; 
+                            if (ChipMunks[FirstChipMunk].imageview.X >= 1898)
                             {
-                                ChipMunks[ChipMunkRound_Itens].imageview.X = 146; 
+                                ChipMunks[FirstChipMunk].imageview.X = 146; 
                             }
                             AnimationSpeed = 0;
                             ChipOneHitAnimationDone = true;
@@ -2207,10 +2205,10 @@ namespace ChipmunkChristmas
                     {
                         if (AnimationSpeed2 >= 25)
                         {
-                            ChipMunks[ChipMunkRound_Itens2].imageview.X += 146;
-                            if (ChipMunks[ChipMunkRound_Itens2].imageview.X >= 1752)
+                            ChipMunks[SecondChipMunk].imageview.X += 146;
+                            if (ChipMunks[SecondChipMunk].imageview.X >= 1752)
                             {
-                                ChipMunks[ChipMunkRound_Itens2].imageview.X = 1752;
+                                ChipMunks[SecondChipMunk].imageview.X = 1752;
                             }
                             AnimationSpeed2 = 0;
                         }
@@ -2219,16 +2217,16 @@ namespace ChipmunkChristmas
                     {
                         if (ChipTwoHitAnimationDone == false)
                         {
-                            ChipMunks[ChipMunkRound_Itens2].imageview.Y = 134;
-                            ChipMunks[ChipMunkRound_Itens2].imageview.X = 0;
+                            ChipMunks[SecondChipMunk].imageview.Y = 134;
+                            ChipMunks[SecondChipMunk].imageview.X = 0;
                         }
 
                         if (AnimationSpeed2 >= 30)
                         {
-                            ChipMunks[ChipMunkRound_Itens2].imageview.X += 146;
-                            if (ChipMunks[ChipMunkRound_Itens2].imageview.X >= 1898)
+                            ChipMunks[SecondChipMunk].imageview.X += 146;
+                            if (ChipMunks[SecondChipMunk].imageview.X >= 1898)
                             {
-                                ChipMunks[ChipMunkRound_Itens2].imageview.X = 146;
+                                ChipMunks[SecondChipMunk].imageview.X = 146;
                             }
                             AnimationSpeed2 = 0;
                             ChipTwoHitAnimationDone = true;
@@ -2238,24 +2236,24 @@ namespace ChipmunkChristmas
                     aliveseconds += gameTime.ElapsedGameTime.TotalSeconds;
                     if (PlayingOnXbox == true)
                     {
-                        XboxAssignKeys(ChipMunkRound_Itens);
+                        XboxAssignKeys(FirstChipMunk);
                         // The second chipmunk's button goes into KeyAssignment2, so both chipmunks
                         // can be hit in the same round.
-                        XboxAssignKeys2(ChipMunkRound_Itens2);
-                        AddXboxScore(gameTime, ChipMunkRound_Itens, ChipMunkRound_Itens2);
+                        XboxAssignKeys2(SecondChipMunk);
+                        AddXboxScore(gameTime, FirstChipMunk, SecondChipMunk);
 
                     }
                     if (PlayingOnXbox == false)
                     {
-                        AssignKeys(ChipMunkRound_Itens);
-                        AssignKeys2(ChipMunkRound_Itens2);
-                        AddScore(gameTime, ChipMunkRound_Itens, ChipMunkRound_Itens2);
+                        AssignKeys(FirstChipMunk);
+                        AssignKeys2(SecondChipMunk);
+                        AddScore(gameTime, FirstChipMunk, SecondChipMunk);
                     }
                    
                     if (aliveseconds >= Levels[0].timealive)
                     {
-                        ChipMunks[ChipMunkRound_Itens].imageview = new Rectangle(0, 0, 146, 134);
-                        ChipMunks[ChipMunkRound_Itens2].imageview = new Rectangle(0, 0, 146, 134);
+                        ChipMunks[FirstChipMunk].imageview = new Rectangle(0, 0, 146, 134);
+                        ChipMunks[SecondChipMunk].imageview = new Rectangle(0, 0, 146, 134);
                         ChipOneHitAnimationDone = false;
                         ChipTwoHitAnimationDone = false;
                         HitChipMunk.Stop();
