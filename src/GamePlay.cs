@@ -2690,17 +2690,14 @@ namespace ChipmunkChristmas
         /// </summary>
         public void SuperChipmunkJumpRound()
         {
-            int roundtemp;
-
             if (Levels[0].NumSuperChipmunks > 1)
             {
-                roundtemp = Levels[0].LightsPerRound;
                 // With two runners, they start at a quarter and at three quarters of the lights,
                 // using integer division; for example, 22 lights give 5 and 15. With one runner it
                 // starts at the halfway light, so 22 lights give 11. Only entries [0] and [1] are
                 // read.
-                Levels[0].JumpRoundMulti.Add(Math.Abs(roundtemp / 4));
-                Levels[0].JumpRoundMulti.Add(Math.Abs((roundtemp / 4) * 3));
+                Levels[0].JumpRoundMulti.Add(Math.Abs(Levels[0].LightsPerRound / 4));
+                Levels[0].JumpRoundMulti.Add(Math.Abs((Levels[0].LightsPerRound / 4) * 3));
             }
             else if (Levels[0].NumSuperChipmunks == 1)
             {
