@@ -7,7 +7,6 @@ using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Media;
-using ChipmunkChristmas;
 
 namespace ChipmunkChristmas
 {
@@ -330,7 +329,7 @@ namespace ChipmunkChristmas
 
                 for (int i = 0; i < nameValue.Count; i++)
                 {
-                    DrawString(theBatch, HighScoreFont, nameValue[i].ToString(), NameValues, Color.DarkBlue);
+                    DrawString(theBatch, HighScoreFont, nameValue[i], NameValues, Color.DarkBlue);
                     NameValues.Y += 35;
                 }
 
@@ -869,9 +868,6 @@ namespace ChipmunkChristmas
                 // Clearing the flag and the lists makes the next visit reload fresh data instead
                 // of adding to the old entries.
                 Scoresloaded = false;
-                nameValue = null;
-                scoreValue = null;
-                levelValue = null;
                 nameValue = new List<string>();
                 scoreValue = new List<int>();
                 levelValue = new List<int>();
