@@ -177,8 +177,8 @@ namespace ChipmunkChristmas
             }
             else if (CurLevel == 20)
             {
-                // From level 20 on, each level adds 5 lights and cuts time by 10%, e.g. 1.0
-                // seconds becomes 0.9.
+                // Level 20 adds 2 lights and each later level 5; every one of them cuts time by
+                // 10%, e.g. 1.0 seconds becomes 0.9.
                 LightsPerRound += 2;
                 AllowSuperChipmunk = true;
                 MultiChipmonks = true;
