@@ -723,7 +723,6 @@ namespace ChipmunkChristmas
             // Back or Delete opens the quit prompt from any state.
             if (GamePadState.Buttons.Back == ButtonState.Pressed || KeyboardState.IsKeyDown(Keys.Delete))
             {
-                CurrentState = GameState.Paused;
                 CurrentState = GameState.QuitGame;
             }
             
